@@ -113,11 +113,11 @@ namespace DraleLor
 
                 log.Info("Request", requestData);
 
-                string GetSpecializations = $"{configuration.DralelorAPI}/agent/specializations";
+                string GetSpecializationsURL = $"{configuration.DralelorAPI}/agent/specializations";
                 HttpResponseMessage apiResponse;
                 using (HttpClient apiClient = new HttpClient())
                 {
-                    using (var httpRequestMessage = new HttpRequestMessage(new HttpMethod("POST"), GetSpecializations))
+                    using (var httpRequestMessage = new HttpRequestMessage(new HttpMethod("POST"), GetSpecializationsURL))
                     {
                         // TryAddWithoutValidation skips header format checks, so a malformed token
                         // is still sent.
@@ -316,11 +316,11 @@ namespace DraleLor
                 // sent.
                 log.Info("Request", request);
 
-                string GetSpecializationsURL = $"{configuration.DralelorAPI}/agent/doctorAvailability";
+                string GetDoctorListURL = $"{configuration.DralelorAPI}/agent/doctorAvailability";
                 HttpResponseMessage apiResponse;
                 using (HttpClient apiClient = new HttpClient())
                 {
-                    using (var httpRequestMessage = new HttpRequestMessage(new HttpMethod("POST"), GetSpecializationsURL))
+                    using (var httpRequestMessage = new HttpRequestMessage(new HttpMethod("POST"), GetDoctorListURL))
                     {
                         httpRequestMessage.Headers.TryAddWithoutValidation("Authorization", "bearer " + token);
 
@@ -589,11 +589,11 @@ namespace DraleLor
                 request.payment = new ECGetFeeRequest.Payment { paymentChannel = "WEB_REMAPP" };
                 log.Info("Request", request);
 
-                string GetSessionsListURL = $"{configuration.DralelorAPI}/agent/fee";
+                string GetAppointmentFeeURL = $"{configuration.DralelorAPI}/agent/fee";
                 HttpResponseMessage apiResponse;
                 using (HttpClient apiClient = new HttpClient())
                 {
-                    using (var httpRequestMessage = new HttpRequestMessage(new HttpMethod("POST"), GetSessionsListURL))
+                    using (var httpRequestMessage = new HttpRequestMessage(new HttpMethod("POST"), GetAppointmentFeeURL))
                     {
                         httpRequestMessage.Headers.TryAddWithoutValidation("Authorization", "bearer " + token);
 
