@@ -3,7 +3,6 @@ using DraleLor.Helpers.Responses;
 using Logger_.NET_;
 using Newtonsoft.Json;
 using System.Net.Http.Headers;
-using System.Reflection.PortableExecutable;
 
 namespace DraleLor
 {
