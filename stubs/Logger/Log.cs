@@ -26,11 +26,12 @@ namespace Logger_.NET_
                 Exception ex => ex.ToString(),
                 _ => JsonConvert.SerializeObject(message)
             };
-            string line = $"{DateTime.Now:yyyy-MM-dd HH:mm:ss.fff} {level} [{Product} {AppVersion}] {source}: {text}{Environment.NewLine}";
+            DateTime now = DateTime.Now;
+            string line = $"{now:yyyy-MM-dd HH:mm:ss.fff} {level} [{Product} {AppVersion}] {source}: {text}{Environment.NewLine}";
             lock (writeLock)
             {
                 Directory.CreateDirectory(LogPath);
-                File.AppendAllText(Path.Combine(LogPath, $"{DateTime.Now:yyyy-MM-dd}.log"), line);
+                File.AppendAllText(Path.Combine(LogPath, $"{now:yyyy-MM-dd}.log"), line);
             }
         }
     }
